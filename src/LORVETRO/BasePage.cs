@@ -1,0 +1,9 @@
+namespace LORVETRO
+{
+    /// <summary>
+    /// The base of the site's pages
+    /// </summary>
+    public class BasePage : System.Web.UI.Page
+    {
+    }
+}
