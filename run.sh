@@ -7,7 +7,7 @@ RUN=$ROOT/.run
 PORT=${PORT:-8080}
 
 install() {
-    if ! command -v fastcgi-mono-server4 mcs nginx mariadbd node >/dev/null; then
+    if ! type -P fastcgi-mono-server4 mcs nginx mariadbd node >/dev/null; then
         apt-get update -q
         DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-devel mono-fastcgi-server4 nginx mariadb-server nodejs
     fi
