@@ -103,10 +103,15 @@ test('submit stores each row with its date, and refuses a sell beyond the holdin
     assert.strictEqual(sql('CALL stp_PMSGetBuyQuantity(1, 1, 2885)'), '0');
 });
 
-test('two rows are counted as Transactions', async () => {
+test('two rows are counted as Transactions, and a row that fails saves neither', async () => {
     const page = await pick(await pick(await search(await postBack({}), { txtSymbol: 'TCS' }), 'ctl01'), 'ctl01');
-    await postBack(page, { btnSubmit: 'Submit', 'gvTransactions$ctl02$txtTradeQty': '1', 'gvTransactions$ctl02$txtTradePrice': '3000',
-        'gvTransactions$ctl03$txtTradeQty': '2', 'gvTransactions$ctl03$txtTradePrice': '3100' });
+    const rows = { btnSubmit: 'Submit', 'gvTransactions$ctl02$txtTradeQty': '1', 'gvTransactions$ctl02$txtTradePrice': '3000', 'gvTransactions$ctl03$txtTradeQty': '2' };
+    const stored = sql('SELECT COUNT(*) FROM tblTransaction');
+    await postBack(page, { ...rows, 'gvTransactions$ctl03$txtTradePrice': '' });
+    assert.strictEqual(message(page), 'Transactions could not be added.');
+    assert.strictEqual(sql('SELECT COUNT(*) FROM tblTransaction'), stored);
+    assert.strictEqual(scrips(page).length, 2);
+    await postBack(page, { ...rows, 'gvTransactions$ctl03$txtTradePrice': '3100' });
     assert.strictEqual(message(page), '2 Transactions added successfully.');
 });
 

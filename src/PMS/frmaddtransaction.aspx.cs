@@ -5,6 +5,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
+using System.Transactions;
 using System.Web;
 using System.Web.Configuration;
 using System.Web.Mail;
@@ -253,6 +254,9 @@ using LORVETRO.IPOBL;
                 bool isSubmit = false;
                 StringBuilder strbuilder = new StringBuilder();
                
+                // All rows are saved together or, when one fails, none
+                using (TransactionScope tsSubmit = new TransactionScope())
+                {
                 foreach (GridViewRow item in gvTransactions.Rows)
                 {
                    
@@ -328,6 +332,8 @@ using LORVETRO.IPOBL;
 
                     
                 }
+                tsSubmit.Complete();
+                }
 
                
                 
@@ -395,6 +401,9 @@ using LORVETRO.IPOBL;
             catch (Exception Ex)
             {
 
+                // None of the rows was saved: they stay, with Submit, to be corrected
+                lblTranError.Text = "Transactions could not be added.";
+                tdTransSubmit.Visible = true;
                 LogWriter.WriteLog("PMS/frmAddTransaction.aspx", "btnSubmit_Click", Ex.ToString(), "PMS");
             }
         }
