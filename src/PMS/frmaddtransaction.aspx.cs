@@ -783,8 +783,8 @@ using LORVETRO.IPOBL;
         {
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                ImageButton div = (ImageButton)e.Row.Cells[nDeleteIndex].FindControl("lnkDel");
-                div.CommandArgument = Convert.ToString(e.Row.RowIndex);
+                ImageButton lnkDel = (ImageButton)e.Row.Cells[nDeleteIndex].FindControl("lnkDel");
+                lnkDel.CommandArgument = Convert.ToString(e.Row.RowIndex);
             }
         }
 
