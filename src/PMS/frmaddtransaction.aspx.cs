@@ -694,7 +694,7 @@ using LORVETRO.IPOBL;
             {
                 if ((e.Row.RowType == DataControlRowType.Header))
                 {
-                    e.Row.Cells[1].Style.Add("display", "none");
+                    e.Row.Cells[nPortfolioIndex].Style.Add("display", "none");
                     
                 }
                 if (e.Row.RowType == DataControlRowType.DataRow)
@@ -710,7 +710,7 @@ using LORVETRO.IPOBL;
 
 
 
-                    e.Row.Cells[1].Style.Add("display", "none");
+                    e.Row.Cells[nPortfolioIndex].Style.Add("display", "none");
                     TextBox txtTradeQty = (TextBox)e.Row.Cells[nScripQtyIndex].FindControl("txtTradeQty");
                     txtTradeQty.Attributes.Add("onKeyPress", "javascript:IntegerOnly(event,this);");
 
