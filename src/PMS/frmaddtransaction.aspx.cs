@@ -45,7 +45,7 @@ using LORVETRO.IPOBL;
         private const int nScripTokenIndex = 9;
         private const int nScripHiddenIndex = 10;
         private const int nScripOtherBrokerIndex = 11;
-        private const int nScripTransType = 12;
+        private const int nScripTransTypeIndex = 12;
         #endregion Constants
         #region Variables
         String strBroker = "";
@@ -270,7 +270,7 @@ using LORVETRO.IPOBL;
                     TextBox txtTradePrice = (TextBox)item.Cells[nScripPriceIndex].FindControl("txtTradePrice");
                
                     DropDownList ddlCategory = (DropDownList)item.Cells[nScripCategoryIndex].FindControl("ddlCategory");
-                    DropDownList ddlTransactionType = (DropDownList)item.Cells[nScripTransType].FindControl("ddlTransactionType");
+                    DropDownList ddlTransactionType = (DropDownList)item.Cells[nScripTransTypeIndex].FindControl("ddlTransactionType");
                     
 
                    
